@@ -5,7 +5,6 @@ namespace Welririx.Billing
     using System;
     using Welririx;
     using Welririx.Core;
-    using Welririx.Core.Attributes;
     using Welririx.UI.Web;
     using Welririx.UI.Web.Controls;
     using Welririx.Internal.UI.Web;

@@ -8,8 +8,6 @@ namespace Welririx.Billing
 	using Welririx.Core.Business;
 	using Welririx.Core.Context;
 	using Welririx.Core.Data;
-	using Welririx.Core.Security;
-	using Welririx.Internal.FlexWeb.UI;
 	using Welririx.UI.Web;
 	using Welririx.UI.Web.Controls;
 	using Welririx.Internal.UI.Web;

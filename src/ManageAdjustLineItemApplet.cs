@@ -5,7 +5,6 @@ namespace Welririx.Billing
 	using System.Collections;
 	using Welririx.UI.Web;
 	using Welririx.UI.Web.Data;
-	using Welririx.UI.Web.Attributes;
 	using Welririx.UI.Web.Events;
 	using Welririx.UI.Web.Controls;
 	using Welririx.Core;
