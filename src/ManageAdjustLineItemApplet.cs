@@ -506,7 +506,7 @@ namespace Welririx.Billing
 				else if (res.Code == 2016 )
 				{
 					res = Core.Result.Success;
-					res += SystemPopupSearch(m_ADJUSTMENTMoniker, "Adjustment.ApprovalPriority.Code");
+					res += SystemPopupSearch(m_ADJUSTMENTMoniker, "Adjustment.Priority.Code");
 				}
 
 			}
@@ -1493,7 +1493,7 @@ namespace Welririx.Billing
 
 			else if ( res.Code.Equals(2523003L) )
 			{
-				res = DisplayMessage ( "InvalidTransactionDesignator", NullDefault.StringDefault, Converter.CastToString(objAdjustment.TransactionDesignator) );
+				res = DisplayMessage ( "InvalidTransactionDesignator", NullDefault.StringDefault, new string[] { Converter.CastToString(objAdjustment.TransactionDesignator) } );
 			}
 
 			else if ( res.Code.Equals(2523002L) )

@@ -5,7 +5,6 @@ namespace Welririx.Core
 	using System.IO;
 	using System.Linq;
 	using System.Resources;
-	using System.Web.Hosting;
 	using Welririx.Core.AccessControl;
 
 	/// <summary>
@@ -35,15 +34,12 @@ namespace Welririx.Core
 		}
 
 		/// <summary>
-		/// The file behind an application path such as "/App_Data/Billing.xml": under the web root when
-		/// hosted, else under the program's folder.
+		/// The file behind an application path such as "~/App_Data/Billing.xml", under the program's
+		/// folder (the web root when hosted).
 		/// </summary>
 		public static string MapPath(string p_sPath)
 		{
-			string path = p_sPath.TrimStart('~', '/');
-			return HostingEnvironment.IsHosted
-				? HostingEnvironment.MapPath("~/" + path)
-				: Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
+			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, p_sPath.TrimStart('~', '/'));
 		}
 	}
 

@@ -9,9 +9,20 @@ namespace Welririx.Core.Business
 	using Welririx.Core.Data;
 
 	/// <summary>
+	/// What every business component does.
+	/// </summary>
+	public interface IBusinessComponent
+	{
+		Result LoadByKey();
+		Result LoadByID();
+		Result Clear();
+		Result CopyFrom(object p_Other);
+	}
+
+	/// <summary>
 	/// A component over one row of its table, with child components of its own.
 	/// </summary>
-	public abstract class BusinessComponent
+	public abstract class BusinessComponent : IBusinessComponent
 	{
 		#region Fields
 

@@ -11,7 +11,6 @@ namespace Welririx.UI.Web
 	using System.Linq;
 	using System.Reflection;
 	using System.Text.RegularExpressions;
-	using System.Web;
 	using System.Web.UI;
 	using Welririx.Core;
 	using Welririx.Core.AccessControl;
@@ -52,11 +51,12 @@ namespace Welririx.UI.Web
 		protected abstract string PageUrl { get; }
 
 		/// <summary>
-		/// The application path without a trailing slash, "" at the site root.
+		/// The application path without a trailing slash, "" at the site root (or when not hosted; the
+		/// host's own domain data is read, as HttpRuntime would set up the web configuration).
 		/// </summary>
 		protected string PagePath
 		{
-			get { return (HttpRuntime.AppDomainAppVirtualPath ?? NullDefault.StringDefault).TrimEnd('/'); }
+			get { return (AppDomain.CurrentDomain.GetData(".appVPath") as string ?? NullDefault.StringDefault).TrimEnd('/'); }
 		}
 
 		/// <summary>

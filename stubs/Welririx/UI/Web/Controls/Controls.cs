@@ -176,7 +176,8 @@ namespace Welririx.UI.Web.Controls
 
 		public void Show(ControlState p_State, object p_Value)
 		{
-			Text = Converter.CastToString(p_Value);
+			if (p_State.Value != null)
+				Text = Converter.CastToString(p_State.Value);
 		}
 	}
 

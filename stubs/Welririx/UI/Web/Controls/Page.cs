@@ -28,8 +28,9 @@ namespace Welririx.UI.Web.Controls
 				m_Stack = new AppletStack();
 				ChildVisualApplet.Launch(m_Stack, Request.QueryString["applet"], Request.QueryString.GetValues("arg") ?? new string[0]);
 			}
+			else
+				m_Applet = m_Stack.Top as ChildVisualApplet;
 			Session[m_STACK] = m_Stack;
-			m_Applet = m_Stack.Top as ChildVisualApplet;
 			GoToTop();
 			m_Applet.Attach(this);
 		}
@@ -104,6 +105,9 @@ namespace Welririx.UI.Web.Controls
 			base.OnUnload(e);
 		}
 
+		/// <summary>
+		/// Sends the browser to the top applet's page unless this page serves it.
+		/// </summary>
 		private void GoToTop()
 		{
 			ChildVisualApplet top = m_Stack.Top as ChildVisualApplet;
