@@ -139,13 +139,12 @@ namespace Welririx.Billing
 		}
 
 		/// <summary>
-		/// A credit (a CR type or a negative amount) larger than the balance of its designator.
+		/// A credit (a negative amount) larger than the balance of its designator.
 		/// </summary>
 		private bool IsCreditOverBalance(IAdjustment p_Adjustment)
 		{
-			bool credit = p_Adjustment.AdjustmentTypeSetup.Designation == "CR" || p_Adjustment.Amount < 0;
 			decimal balance = Transactions(p_Adjustment.TransactionDesignator).Sum(r => Converter.ConvertToDecimal(r["TRANAMT"]));
-			return credit && Math.Abs(p_Adjustment.Amount) > balance;
+			return p_Adjustment.Amount < 0 && -p_Adjustment.Amount > balance;
 		}
 
 		private DataRow[] Transactions(TransactionDesignator p_Designator)

@@ -2,6 +2,7 @@ namespace Welririx.Billing.Tests
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Data;
 	using System.IO;
 	using Welririx.Core;
 	using Welririx.Core.Context;
@@ -60,8 +61,75 @@ namespace Welririx.Billing.Tests
 			ChildVisualApplet applet = Top;
 			applet.Post(values);
 			Result result = applet.Raise(p_sEvent);
-			Top.FirstLoad();
+			OpenNextPage();
 			return result;
+		}
+
+		/// <summary>
+		/// Posts control values with the answer to the message box, as its button does.
+		/// </summary>
+		protected Result Answer(string p_sButton, params string[] p_Values)
+		{
+			Dictionary<string, string> values = new Dictionary<string, string>();
+			for (int i = 0; i < p_Values.Length; i += 2)
+				values[p_Values[i]] = p_Values[i + 1];
+			ChildVisualApplet applet = Top;
+			applet.Post(values);
+			Result result = applet.Answer(p_sButton);
+			OpenNextPage();
+			return result;
+		}
+
+		/// <summary>
+		/// Requests the page of the applet on top when it has not been loaded yet; the approval popup's
+		/// first load needs its live description label.
+		/// </summary>
+		private void OpenNextPage()
+		{
+			if (Top != null && !Top.IsLoaded)
+				Serve(Top.FirstLoad, new Welririx.UI.Web.Controls.Label { ID = "lblDescription" });
+		}
+
+		/// <summary>
+		/// Runs an action while the applet's page is served with these live controls.
+		/// </summary>
+		protected Result Serve(Func<Result> p_Action, params System.Web.UI.Control[] p_Controls)
+		{
+			LivePage page = new LivePage();
+			foreach (System.Web.UI.Control control in p_Controls)
+				page.Controls.Add(control);
+			ChildVisualApplet applet = Top;
+			applet.Attach(page);
+			try
+			{
+				return p_Action();
+			}
+			finally
+			{
+				applet.Attach(null);
+			}
+		}
+
+		/// <summary>
+		/// Types an account, a bill and a line item into the free-standing screen.
+		/// </summary>
+		protected void FillLineItem(string p_sAccount, string p_sBill, string p_sLineItem)
+		{
+			Launch("ManageAdjustLineItemApplet");
+			Post("OnChangeAccountNumber", "ebAccountNumber", p_sAccount);
+			Post("OnChangeBillNumber", "ebBillNumber", p_sBill);
+			Post("OnChangeLineItem", "ebLineItem", p_sLineItem);
+		}
+
+		/// <summary>
+		/// Holds live controls as a page does (a System.Web page would set up the web configuration).
+		/// </summary>
+		private class LivePage : System.Web.UI.Control, System.Web.UI.INamingContainer
+		{}
+
+		protected DataRowCollection Rows(string p_sTable)
+		{
+			return Database.Data.Tables[p_sTable].Rows;
 		}
 
 		protected object Value(string p_sControlID)

@@ -39,7 +39,7 @@ namespace Welririx.UI.Web
 		private ChildVisualApplet m_Opener;
 		private EventDelegate m_OnClose;
 		private ControlState m_RaisingControl;
-		private System.Web.UI.Page m_LivePage;
+		private Control m_LivePage;
 
 		#endregion
 
@@ -454,9 +454,9 @@ namespace Welririx.UI.Web
 		#region Driving the applet (the page and the tests)
 
 		/// <summary>
-		/// Serves the applet's page with its live controls, or none (null).
+		/// Serves the applet's page (a naming container of its live controls), or none (null).
 		/// </summary>
-		public void Attach(System.Web.UI.Page p_Page)
+		public void Attach(Control p_Page)
 		{
 			m_LivePage = p_Page;
 		}
