@@ -55,7 +55,7 @@ namespace Welririx.UI.Web.Controls
 		public void Show(ControlState p_State, object p_Value)
 		{
 			Enabled = p_State.Enabled;
-			Text = Converter.CastToString(p_Value);
+			Text = p_State.Invalid ? p_State.PostedText : Converter.CastToString(p_Value);
 			m_sMessage = p_State.Message;
 		}
 

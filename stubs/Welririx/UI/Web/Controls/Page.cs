@@ -21,6 +21,8 @@ namespace Welririx.UI.Web.Controls
 
 		protected override void OnInit(EventArgs e)
 		{
+			// The applet keeps the controls' state; the page keeps none of its own.
+			EnableViewState = false;
 			base.OnInit(e);
 			m_Stack = Session[m_STACK] as AppletStack ?? new AppletStack();
 			if (Request.QueryString["applet"] != null)
