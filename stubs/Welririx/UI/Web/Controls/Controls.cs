@@ -252,7 +252,7 @@ namespace Welririx.UI.Web.Controls
 				p_Writer.Write("<th>" + HttpUtility.HtmlEncode(columns.Where(c => (c.DataField ?? c.ID) == name).Select(c => c.HeaderText).FirstOrDefault() ?? name) + "</th>");
 			for (int i = 0; i < m_State.Data.Rows.Count; i++)
 			{
-				p_Writer.Write("</tr><tr><td><input type=\"radio\" name=\"" + UniqueID + "\" value=\"" + i + "\" /></td>");
+				p_Writer.Write("</tr><tr><td><input type=\"radio\" name=\"" + UniqueID + "\" value=\"" + i + "\"" + (m_State.IsSelected(i) ? " checked=\"checked\"" : "") + " /></td>");
 				foreach (string name in names)
 					p_Writer.Write("<td>" + HttpUtility.HtmlEncode(Converter.CastToString(m_State.Data.Rows[i][name])) + "</td>");
 			}

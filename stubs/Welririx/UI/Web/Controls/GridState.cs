@@ -31,6 +31,11 @@ namespace Welririx.UI.Web.Controls
 			get { return m_Selected.Where(i => i >= 0 && i < Data.Rows.Count).Select(i => new GridRow(Data.Rows[i])).ToList(); }
 		}
 
+		public bool IsSelected(int p_iRow)
+		{
+			return m_Selected.Contains(p_iRow);
+		}
+
 		/// <summary>
 		/// Shows new data, with no row chosen.
 		/// </summary>
