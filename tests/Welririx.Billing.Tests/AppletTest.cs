@@ -55,11 +55,8 @@ namespace Welririx.Billing.Tests
 		/// </summary>
 		protected Result Post(string p_sEvent, params string[] p_Values)
 		{
-			Dictionary<string, string> values = new Dictionary<string, string>();
-			for (int i = 0; i < p_Values.Length; i += 2)
-				values[p_Values[i]] = p_Values[i + 1];
 			ChildVisualApplet applet = Top;
-			applet.Post(values);
+			applet.Post(Values(p_Values));
 			Result result = applet.Raise(p_sEvent);
 			OpenNextPage();
 			return result;
@@ -70,14 +67,19 @@ namespace Welririx.Billing.Tests
 		/// </summary>
 		protected Result Answer(string p_sButton, params string[] p_Values)
 		{
-			Dictionary<string, string> values = new Dictionary<string, string>();
-			for (int i = 0; i < p_Values.Length; i += 2)
-				values[p_Values[i]] = p_Values[i + 1];
 			ChildVisualApplet applet = Top;
-			applet.Post(values);
+			applet.Post(Values(p_Values));
 			Result result = applet.Answer(p_sButton);
 			OpenNextPage();
 			return result;
+		}
+
+		private static Dictionary<string, string> Values(string[] p_Values)
+		{
+			Dictionary<string, string> values = new Dictionary<string, string>();
+			for (int i = 0; i < p_Values.Length; i += 2)
+				values[p_Values[i]] = p_Values[i + 1];
+			return values;
 		}
 
 		/// <summary>
