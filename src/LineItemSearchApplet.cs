@@ -3,8 +3,6 @@ using System.Collections;
 using System.Data;
 using Welririx.Core;
 using Welririx.Core.Data;
-using Welririx.UI.Web;
-using Welririx.UI.Web.Controls;
 
 namespace Welririx.Billing
 {
@@ -12,23 +10,11 @@ namespace Welririx.Billing
 	/// Popup that lists the ACTIVE line item setups of a type, limited to an allow list of setup keys
 	/// when it is not empty, for one to be chosen.
 	/// </summary>
-	public class LineItemSearchApplet : ChildVisualApplet
+	public class LineItemSearchApplet : SearchPopupApplet
 	{
-		#region ResultCodes
-
-		public struct ResultCodesApplet
-		{
-			public const long NULLComponent = 0;
-			public const long NOTFOUNDControl = 1;
-		}
-
-		#endregion
-
 		#region Constants
 
-		private const string m_LINEITEMSETUP = "LineItemSetup";
 		private const string m_PAGEURL = "/LineItemSearch.aspx";
-		private const string m_LINEITEMSETUPGrid = "grdLineItemSetup";
 		private const string m_SVTypeIndicator = "TypeIndicator";
 		private const string m_SVAllowList = "AllowList";
 		private const string m_SVCode = "Code";
@@ -37,6 +23,9 @@ namespace Welririx.Billing
 		private const string m_TITLE = "Line Item Search";
 
 		#endregion
+
+		public LineItemSearchApplet() : base("LineItemSetup", "grdLineItemSetup")
+		{}
 
 		#region Properties
 
@@ -61,62 +50,19 @@ namespace Welririx.Billing
 			return OpenModalWindow(this.PageUrl, m_WIDTH, m_HEIGHT, m_TITLE);
 		}
 
-		/// <summary>
-		/// Lists the setups whose code is like the one in the search field.
-		/// </summary>
-		public Result onClickSearch()
-		{
-			return LoadDataTable();
-		}
-
-		/// <summary>
-		/// Closes with the grid's state once a row is chosen.
-		/// </summary>
-		public Result onClickSelect()
-		{
-			Result l_Result = Result.Success;
-			GridState l_Grid = GetControlValueContaining(m_LINEITEMSETUPGrid) as GridState;
-			if (l_Grid != null && l_Grid.SelectedRows.Count > 0)
-				l_Result += CloseModalView(true, l_Grid);
-			return l_Result;
-		}
-
 		#endregion
 
 		#region Protected Methods
-
-		protected override Result SetDefaultValues()
-		{
-			Result l_Result = Result.Success;
-			l_Result += base.SetDefaultValues();
-			if (l_Result.IsSuccess)
-				CompList.Add(NewComponent("Welririx.Billing.LineItemSetup", CurrentUser), m_LINEITEMSETUP);
-			return l_Result;
-		}
-
-		protected override Result InitialLoad()
-		{
-			Result l_Result = Result.Success;
-			l_Result += base.InitialLoad();
-			if (l_Result.IsSuccess)
-				l_Result += LoadDataTable();
-			return l_Result;
-		}
-
-		#endregion
-
-		#region Private Methods
 
 		/// <summary>
 		/// Fills the grid with the matching setups, in columns LineItemSetup.Code, .Description and
 		/// .LineItemSetupKey, the row of the current code chosen.
 		/// </summary>
-		private Result LoadDataTable()
+		protected override Result LoadDataTable()
 		{
 			Result l_Result = Result.Success;
-			ILineItemSetup l_Search = CompList.GetByID(m_LINEITEMSETUP) as ILineItemSetup;
-			GridState l_Grid = GetControlValueContaining(m_LINEITEMSETUPGrid) as GridState;
-			if (l_Search != null && l_Grid != null)
+			ILineItemSetup l_Search = SearchComponent as ILineItemSetup;
+			if (l_Search != null && Grid != null)
 			{
 				ArrayList l_AllowList = (ArrayList)GetStateValue(m_SVAllowList);
 				DataTable l_dtGrid = new DataTable();
@@ -136,8 +82,8 @@ namespace Welririx.Billing
 						l_dtGrid.Rows.Add(l_sCode, l_drSetup["Description"], l_drSetup["LineItemSetupKey"]);
 					}
 				}
-				l_Grid.AddData(l_dtGrid);
-				l_Grid.Select(l_iChosen);
+				Grid.AddData(l_dtGrid);
+				Grid.Select(l_iChosen);
 			}
 			else
 				l_Result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Null component LineItemSetup or grid in LoadDataTable().");
