@@ -432,6 +432,8 @@ namespace Welririx.Billing
 					if ( Adjustment != null )
 					{
 						Adjustment.AdjustmentTypeSetup.Code		= Converter.CastToString( gsGridState.SelectedRows[0].Cells["LineItemSetup.Code"].Value );
+						Adjustment.AdjustmentTypeSetup.LineItemSetupKey	= Converter.CastToInt( gsGridState.SelectedRows[0].Cells["LineItemSetup.LineItemSetupKey"].Value );
+						res += Adjustment.AdjustmentTypeSetup.LoadByKey();
 						
 						if( Adjustment.AdjustmentTypeSetup.Designation.Equals(Converter.CastToString(LineItemSetupDesignation.CR)) )
 							Adjustment.AdjustmentTypeSetup.Description = Converter.CastToString(gsGridState.SelectedRows[0].Cells["LineItemSetup.Description"].Value) + " (Credit)";
@@ -439,8 +441,6 @@ namespace Welririx.Billing
 							Adjustment.AdjustmentTypeSetup.Description = Converter.CastToString(gsGridState.SelectedRows[0].Cells["LineItemSetup.Description"].Value) + " (Debit)";
 						else
 							Adjustment.AdjustmentTypeSetup.Description = Converter.CastToString(gsGridState.SelectedRows[0].Cells["LineItemSetup.Description"].Value);
-
-						Adjustment.AdjustmentTypeSetup.LineItemSetupKey	= Converter.CastToInt( gsGridState.SelectedRows[0].Cells["LineItemSetup.LineItemSetupKey"].Value );
 					}
 					else
 						res += new Core.Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "NULL Adjustment object in OnAdjustmentTypePopupClose().");

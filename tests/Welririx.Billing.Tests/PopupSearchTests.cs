@@ -47,20 +47,22 @@ namespace Welririx.Billing.Tests
 		}
 
 		[Fact]
-		public void AdjustmentTypePopupListsTheTypesOfTheBillsTypeAndTheChoiceFillsTypeAndDescription()
+		public void AdjustmentTypePopupListsTheTypesOfTheBillsTypeAndTheChoiceSetsTypeDescriptionAndSign()
 		{
-			FillLineItem("1002", "B-2001", "WATER");
+			Launch("ManageAdjustLineItemApplet", 2L);
 			Post("OnClickAdjustmentTypePopup");
 
 			Assert.IsType<LineItemSearchApplet>(Top);
 			GridState types = Grid("grdLineItemSetup");
-			Assert.Equal(new object[] { "ADJCR", "ADJADV" }, types.Data.Rows.Cast<DataRow>().Select(r => r["LineItemSetup.Code"]));
+			Assert.Equal(new object[] { "ADJCR", "ADJDB", "ADJADV" }, types.Data.Rows.Cast<DataRow>().Select(r => r["LineItemSetup.Code"]));
 			Assert.Equal("ADJCR", types.SelectedRows[0].Cells["LineItemSetup.Code"].Value);
 
 			Post("onClickSelect", "grdLineItemSetup", "1");
 			Assert.IsType<ManageAdjustLineItemApplet>(Top);
-			Assert.Equal(new object[] { "ADJADV", "Advanced credit (Credit)", 12 },
+			Assert.Equal(new object[] { "ADJDB", "Adjustment debit (Debit)", 11 },
 				new[] { Value("ebAdjustmentType"), Value("ebAdjustmentTypeDescription"), Adjustment.AdjustmentTypeSetup.LineItemSetupKey });
+			Post("OnChangeAmount", "ebAmount", "12");
+			Assert.Equal(12m, Value("ebAmount"));
 		}
 	}
 }
