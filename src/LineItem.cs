@@ -139,11 +139,14 @@ namespace Welririx.Billing
 		}
 
 		/// <summary>
-		/// A credit (a negative amount) larger than the balance of its designator.
+		/// A credit (a negative amount) larger than the balance of its designator; a PENALTY credit may
+		/// take the LATE transactions too, as the screen's maximum adjustment shows.
 		/// </summary>
 		private bool IsCreditOverBalance(IAdjustment p_Adjustment)
 		{
 			decimal balance = Transactions(p_Adjustment.TransactionDesignator).Sum(r => Converter.ConvertToDecimal(r["TRANAMT"]));
+			if (p_Adjustment.TransactionDesignator == TransactionDesignator.PENALTY)
+				balance += Transactions(TransactionDesignator.LATE).Sum(r => Converter.ConvertToDecimal(r["TRANAMT"]));
 			return p_Adjustment.Amount < 0 && -p_Adjustment.Amount > balance;
 		}
 

@@ -156,12 +156,15 @@ namespace Welririx.Billing.Tests
 		[Theory]
 		[InlineData("LATEFINE", "PRINCIPAL", "ADJCR", "-50", false, "The credit is larger than the PRINCIPAL balance of the line item.")]
 		[InlineData("WRITEOFF", "PENALTY", "ADJDB", "10", false, "The line item has no PENALTY transaction to adjust.")]
+		[InlineData("WATER", "PENALTY", "ADJCR", "-16", false, "The credit is larger than the PENALTY balance of the line item.")]
 		[InlineData("WATER", "PRINCIPAL", "ADJCR", "0", false, "There is nothing to adjust: the amount is zero.")]
 		[InlineData("WATER", "PRINCIPAL", "ADJCR", "10", true, "The PRINCIPAL adjustment cannot be made: the line item was not found.")]
 		public void AdjustmentThatFailsShowsItsMessage(string p_sLineItem, string p_sDesignator, string p_sType, string p_sAmount, bool p_bLineItemGone, string p_sMessage)
 		{
 			FillLineItem("1001", "B-1001", p_sLineItem);
-			Post("OnClickAdjustLineItem", "ddbTransactionDesignator", p_sDesignator, "ebAdjustmentType", p_sType, "ebAmount", "10");
+			// Saved first with 12, signed as the amount that is answered with.
+			Post("OnClickAdjustLineItem", "ddbTransactionDesignator", p_sDesignator, "ebAdjustmentType", p_sType, "ebAmount", p_sAmount.StartsWith("-") ? "-12" : "12");
+			Assert.Equal(new[] { "Yes", "No" }, Top.MessageBox.Buttons);
 			if (p_bLineItemGone)
 				Rows("LineItem").Remove(Rows("LineItem").Cast<System.Data.DataRow>().First(r => (long)r["LineItemKey"] == 2L));
 
