@@ -77,6 +77,16 @@ namespace Welririx.UI.Web.Controls
 		{
 			TextMode = TextBoxMode.MultiLine;
 		}
+
+		/// <summary>
+		/// Renders with no indentation, which the browser would post back as part of the text.
+		/// </summary>
+		protected override void Render(HtmlTextWriter p_Writer)
+		{
+			System.IO.StringWriter text = new System.IO.StringWriter();
+			base.Render(new HtmlTextWriter(text, string.Empty));
+			p_Writer.Write(text.ToString());
+		}
 	}
 
 	/// <summary>
