@@ -313,6 +313,8 @@ namespace Welririx.Billing
 				if ( Adjustment != null )
 				{
 					Adjustment.LineItem.Bill.BillNumber = Converter.CastToString(val);
+					// A bill typed in drops the line item chosen before it.
+					Adjustment.LineItem.LineItemKey = NullDefault.LongDefault;
 
 					bool valid = false;
 					res += ValidateBillNumber( Adjustment, out valid );
@@ -336,6 +338,8 @@ namespace Welririx.Billing
 
 			if ( Adjustment != null )
 			{	
+				// A line item typed in is looked up by its code, not by the one chosen before it.
+				Adjustment.LineItem.LineItemKey = NullDefault.LongDefault;
 				bool valid = false;
 				res += ValidateLineItem( Adjustment, out valid );
 				if ( res.IsSuccess )

@@ -52,11 +52,13 @@ namespace Welririx.Billing.Tests
 			Assert.Equal(2L, Adjustment.LineItem.LineItemKey);
 			Assert.Equal("ADJCR", Value("ebAdjustmentType"));
 
+			Post("OnChangeLineItem", "ebLineItem", "LATEFINE");
+			Assert.Equal(3L, Adjustment.LineItem.LineItemKey);
+
 			Post("OnChangeBillNumber", "ebBillNumber", "B-2001");
 			Assert.Equal("Invalid bill number for this account.", Message("ebBillNumber"));
-
-			Post("OnChangeLineItem", "ebLineItem", "ADJCR");
-			Assert.Equal(2L, Adjustment.LineItem.LineItemKey);
+			Post("OnClickAdjustLineItem", "ddbTransactionDesignator", "PRINCIPAL", "ebAmount", "5");
+			Assert.Null(Top.MessageBox);
 		}
 
 		[Fact]
