@@ -475,7 +475,7 @@ namespace Welririx.Billing
 							res += DisplayMessage("InvalidReason", m_REASONEditBox);
 					}
 				}
-				else if (res.Code == 2016 )
+				else if (res.Code == BusinessComponent.TOOMANYRecords )
 				{
 					res = Core.Result.Success;
 					res += SystemPopupSearch(m_ADJUSTMENTMoniker, "Adjustment.Reason.Code");
@@ -507,7 +507,7 @@ namespace Welririx.Billing
 							res += DisplayMessage("InvalidPriority", m_PRIORITYEditBox);
 					}
 				}
-				else if (res.Code == 2016 )
+				else if (res.Code == BusinessComponent.TOOMANYRecords )
 				{
 					res = Core.Result.Success;
 					res += SystemPopupSearch(m_ADJUSTMENTMoniker, "Adjustment.Priority.Code");
@@ -1106,7 +1106,7 @@ namespace Welririx.Billing
 							res += SetControlValueContaining(m_ADJUSTEBBYNAMEEditBox, NullDefault.StringDefault);
 					}
 				}
-				else if (res.Code == 2016 )
+				else if (res.Code == BusinessComponent.TOOMANYRecords )
 				{
 					res = Core.Result.Success;
 					res += SystemPopupSearch(m_ADJUSTMENTMoniker, "Adjustment.AdjustedBy.EmployeeID");
@@ -1143,9 +1143,9 @@ namespace Welririx.Billing
 				else
 				{
 					bInvalidAccountNumber = true;
-					// A load failing with code 2016 is not treated as an error; the account popup
+					// A load matching too many records is not treated as an error; the account popup
 					// opens instead so the user can pick an account.
-					if (res.Code == 2016 )
+					if (res.Code == BusinessComponent.TOOMANYRecords )
 					{
 						res = Core.Result.Success;
 						res += OpenAccountNumberPopup(p_objAdjustment.Account.Number);
@@ -1487,7 +1487,7 @@ namespace Welririx.Billing
 
 		private Core.Result EvaluateAdjustmentResult(Core.Result res, IAdjustment objAdjustment)
 		{
-			// Error codes 2523001 to 2523004 are replaced by their own message results. Any other
+			// The LineItem error codes are replaced by their own message results. Any other
 			// failure result is returned unchanged.
 			if( res.IsSuccess)
 			{
@@ -1495,22 +1495,22 @@ namespace Welririx.Billing
 
 			}
 
-			else if ( res.Code.Equals(2523003L) )
+			else if ( res.Code.Equals(LineItem.NOTRANSACTIONOfDesignator) )
 			{
 				res = DisplayMessage ( "InvalidTransactionDesignator", NullDefault.StringDefault, new string[] { Converter.CastToString(objAdjustment.TransactionDesignator) } );
 			}
 
-			else if ( res.Code.Equals(2523002L) )
+			else if ( res.Code.Equals(LineItem.CREDITOverBalance) )
 			{
 				res = DisplayMessage ( "InvalidCreditAmount", NullDefault.StringDefault, Converter.CastToString(objAdjustment.TransactionDesignator) , Converter.CastToString(objAdjustment.TransactionDesignator) );
 			}
 
-			else if ( res.Code.Equals(2523001L) )
+			else if ( res.Code.Equals(LineItem.NOTFOUNDLineItem) )
 			{
 				res = DisplayMessage ( "AdjustmentCannotBeMade", NullDefault.StringDefault, Converter.CastToString(objAdjustment.TransactionDesignator) , Converter.CastToString(objAdjustment.TransactionDesignator) );
 			}
 
-			else if ( res.Code.Equals(2523004L) )
+			else if ( res.Code.Equals(LineItem.ZEROAmount) )
 			{
 				res = DisplayMessage ( "NothingToAdjust", NullDefault.StringDefault );
 			}
