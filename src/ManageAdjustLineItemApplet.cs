@@ -40,8 +40,8 @@ namespace Welririx.Billing
 		private const string	m_ACCOUNTNUMBEREditBox				= "ebAccountNumber";
 		private const string	m_BILLNUMBEREditBox					= "ebBillNumber";
 		private const string	m_LINEITEMEditBox					= "ebLineItem";
-		private const string	m_ADJUSTEBBYEditBox					= "ebAdjustedBy";
-		private const string	m_ADJUSTEBBYNAMEEditBox				= "ebAdjustedByName";
+		private const string	m_ADJUSTEDBYEditBox					= "ebAdjustedBy";
+		private const string	m_ADJUSTEDBYNAMEEditBox				= "ebAdjustedByName";
 		private const string	m_ADJUSTMENTTYPEEditBox				= "ebAdjustmentType";
 		private const string	m_TRANSACTIONDESIGNATORDropDown		= "ddbTransactionDesignator";
 		private const string	m_REASONEditBox						= "ebReason";
@@ -184,7 +184,7 @@ namespace Welririx.Billing
 				// already holds.
 				Adjustment.AdjustedBy.EmployeeID		= CurrentUser.Employee.EmployeeID;
 
-				res += SetControlValueContaining(m_ADJUSTEBBYNAMEEditBox, Adjustment.AdjustedBy.Name);
+				res += SetControlValueContaining(m_ADJUSTEDBYNAMEEditBox, Adjustment.AdjustedBy.Name);
 			}
 			return res;
 		}
@@ -634,17 +634,17 @@ namespace Welririx.Billing
 					{
 						if ( valid )
 						{
-							Welririx.Billing.LineItemSetupTypeIndicator adjustmenttypeindicator = Adjustment.LineItem.LineItemSetup.TypeIndicator;
+							Welririx.Billing.LineItemSetupTypeIndicator lineitemtypeindicator = Adjustment.LineItem.LineItemSetup.TypeIndicator;
 							Welririx.Billing.LineItemSetupOneOffOption lineitemoneofftypeindicator = Adjustment.LineItem.LineItemSetup.OneOffTypeIndicator;
                             
 							// Confirmation is offered for FEE, FINE and WRITEOFF items, and for
 							// INVOICE items whose one-off option is not INDICATE. All other items
 							// get the InvalidLineItem message.
-							if ( adjustmenttypeindicator.Equals(Welririx.Billing.LineItemSetupTypeIndicator.FEE) ||
-								adjustmenttypeindicator.Equals(LineItemSetupTypeIndicator.FINE) ||
-								( (adjustmenttypeindicator.Equals(LineItemSetupTypeIndicator.INVOICE) &&
+							if ( lineitemtypeindicator.Equals(Welririx.Billing.LineItemSetupTypeIndicator.FEE) ||
+								lineitemtypeindicator.Equals(LineItemSetupTypeIndicator.FINE) ||
+								( (lineitemtypeindicator.Equals(LineItemSetupTypeIndicator.INVOICE) &&
 								!lineitemoneofftypeindicator.Equals(LineItemSetupOneOffOption.INDICATE)) ||
-								adjustmenttypeindicator.Equals(LineItemSetupTypeIndicator.WRITEOFF) ) )
+								lineitemtypeindicator.Equals(LineItemSetupTypeIndicator.WRITEOFF) ) )
 							{
 								// Three string arguments, so this binds to the confirmation
 								// overload of DisplayMessage and opens the Yes/No box that leads
@@ -846,7 +846,7 @@ namespace Welririx.Billing
 					adjustment.Clear();
 					res += SetControlValueContaining(m_BILLNUMBEREditBox, "");				
 				}
-				res += SetControlValueContaining(m_ADJUSTEBBYNAMEEditBox, "");
+				res += SetControlValueContaining(m_ADJUSTEDBYNAMEEditBox, "");
 			}
 			else
 				res += new Core.Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "NULL Adjustment object in OnClickClear().");
@@ -1085,7 +1085,7 @@ namespace Welririx.Billing
 		private Core.Result ValidateAdjustedBy(IAdjustment p_objAdjustment, out bool p_bValidAdjustment)
 		{
 			Core.Result		res					= Core.Result.Success;
-			bool			bValdAdjustedBy		= NullDefault.BoolDefault;
+			bool			bValidAdjustedBy		= NullDefault.BoolDefault;
 
 			// An empty employee ID is not looked up and reports not valid.
 			if( p_objAdjustment.AdjustedBy.EmployeeID.Length > 0 )
@@ -1095,15 +1095,15 @@ namespace Welririx.Billing
 				{
 					if( ! res.IsNoDataFound )
 					{
-						bValdAdjustedBy = true;
-						res += SetControlValueContaining(m_ADJUSTEBBYNAMEEditBox, p_objAdjustment.AdjustedBy.Name);
+						bValidAdjustedBy = true;
+						res += SetControlValueContaining(m_ADJUSTEDBYNAMEEditBox, p_objAdjustment.AdjustedBy.Name);
 					}
 					else
 					{
 						if( res.IsSuccess )
-							res += DisplayMessage("InvalidEmployeeID", m_ADJUSTEBBYEditBox);
+							res += DisplayMessage("InvalidEmployeeID", m_ADJUSTEDBYEditBox);
 						if( res.IsSuccess )
-							res += SetControlValueContaining(m_ADJUSTEBBYNAMEEditBox, NullDefault.StringDefault);
+							res += SetControlValueContaining(m_ADJUSTEDBYNAMEEditBox, NullDefault.StringDefault);
 					}
 				}
 				else if (res.Code == BusinessComponent.TOOMANYRecords )
@@ -1112,7 +1112,7 @@ namespace Welririx.Billing
 					res += SystemPopupSearch(m_ADJUSTMENTMoniker, "Adjustment.AdjustedBy.EmployeeID");
 				}
 			}
-			p_bValidAdjustment = bValdAdjustedBy;
+			p_bValidAdjustment = bValidAdjustedBy;
 
 			return res;
 		}
@@ -1266,7 +1266,7 @@ namespace Welririx.Billing
 		private Core.Result ValidateLineItem(IAdjustment p_objAdjustment, out bool p_bValidLineItem)
 		{
 			Core.Result res						= Core.Result.Success;
-			bool bValdLineItem					= NullDefault.BoolDefault;
+			bool bValidLineItem					= NullDefault.BoolDefault;
 
 			if( p_objAdjustment.LineItem.LineItemKey > 1 )
 			{
@@ -1316,7 +1316,7 @@ namespace Welririx.Billing
 									res += p_objAdjustment.LineItem.CopyFrom(lineItemCol[0]);
 									if( res.IsSuccess )
 									{
-										bValdLineItem = true;
+										bValidLineItem = true;
 									}
 								}
 							}	
@@ -1330,7 +1330,7 @@ namespace Welririx.Billing
 				else
 					res += DisplayMessage("InvalidAccountNumber", m_ACCOUNTNUMBEREditBox);
 			}
-			p_bValidLineItem = bValdLineItem;
+			p_bValidLineItem = bValidLineItem;
 			return res;
 		}
 
