@@ -138,7 +138,7 @@ namespace Welririx.Billing
 
             // A null adjustment adds an error and the window is never opened, because the later
             // step is gated on IsSuccess.
-            if (p_objAdjustment != null && p_objAdjustment != null)
+            if (p_objAdjustment != null)
             {
                 this.CompList.Add(p_objAdjustment, m_ADJUSTMENT);
             }

@@ -575,7 +575,7 @@ namespace Welririx.Billing
 			{
 				// Called only for its side effect of normalising the sign in the amount box; the
 				// returned text is not used.
-				string amount = ConvertAmountToString(Adjustment);
+				ConvertAmountToString(Adjustment);
 			}
 
 			return res;
@@ -902,7 +902,7 @@ namespace Welririx.Billing
 						// The bill number is taken only when it is not empty; otherwise the
 						// NullDefault string is shown.
 						if ( adjustment.LineItem.Bill.BillNumber.Length > 0 )
-							billNumber = Converter.CastToString( adjustment.LineItem.Bill.BillNumber );		
+							billNumber = adjustment.LineItem.Bill.BillNumber;		
 
 						// If the server controls are not all found, the same settings are sent as
 						// client commands instead.
