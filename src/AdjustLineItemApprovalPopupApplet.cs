@@ -362,7 +362,7 @@ namespace Welririx.Billing
 					return GetAdvancedApprovalText(objAdjustment);
 				}
 				decimal actualAdjustmentAmount = objAdjustment.Amount;
-				// handel the credit debit ..etc
+				// handle the credit debit ..etc
 				result += objAdjustment.AdjustmentTypeSetup.SetAmountSign(ref actualAdjustmentAmount);
 				if (result.IsSuccess)
 				{

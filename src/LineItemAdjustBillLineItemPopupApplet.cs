@@ -18,15 +18,10 @@ namespace Welririx.Billing
         public struct ResultCodesApplet
         {
             /// <summary>
-            /// These two codes are static fields, not constants, so they can be reassigned at run
-            /// time. NULLComponent is also reused for the missing-grid error in BindGrid.
+            /// NULLComponent is also used for the missing-grid error in BindGrid.
             /// </summary>
-            public static long NULLComponent = 0;
-            public static long FAILEDOperation = 1;
-
-            /// <summary>
-            /// Only FAILEDLoad and NOTFOUNDControl are compile-time constants.
-            /// </summary>
+            public const long NULLComponent = 0;
+            public const long FAILEDOperation = 1;
             public const long FAILEDLoad = 2;
             public const long NOTFOUNDControl = 3;
         }
@@ -455,7 +450,7 @@ namespace Welririx.Billing
 
                     try
                     {
-                        // Transaction designatos
+                        // Transaction designators
                         System.Collections.ArrayList alTransactionDesignators = new System.Collections.ArrayList();
                         alTransactionDesignators.Add(TransactionDesignator.LineItemCharge);
                         alTransactionDesignators.Add(TransactionDesignator.LineItemSetupMinimumCharge);
